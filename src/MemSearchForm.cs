@@ -56,11 +56,6 @@ namespace CSShowHex
             // example, a banksize of 0x10000 gives "0FFFF".
             textBoxEnd.Text = ((uint)phex.banksize-1).ToString("X5");
             textBoxValueToFind.Text = "0";
-
-            // The range fields are set here and by incStartAddr. searchValue reads these fields,
-            // not the text boxes.
-            startAddr = UInt32.Parse(textBoxStart.Text, System.Globalization.NumberStyles.HexNumber);
-            endAddr = UInt32.Parse(textBoxEnd.Text, System.Globalization.NumberStyles.HexNumber);
         }
 
         /// <summary>
@@ -154,6 +149,10 @@ namespace CSShowHex
         /// </summary>
         private void buttonOk_Click(object sender, System.EventArgs e)
         {
+            // The range fields are set here, from the text boxes, and by incStartAddr. searchValue
+            // reads these fields, not the text boxes.
+            startAddr = UInt32.Parse(textBoxStart.Text, System.Globalization.NumberStyles.HexNumber);
+            endAddr = UInt32.Parse(textBoxEnd.Text, System.Globalization.NumberStyles.HexNumber);
             searchValue();
             this.Close();
         }

@@ -55,6 +55,24 @@ namespace Tests
         }
 
         [Fact]
+        public void TypedRangeBoundsTheSearchAndAReversedRangeIsSwapped()
+        {
+            MemSearchForm form = Open("5A");
+            phex.memory[0x40] = 0x5A;
+            phex.memory[0x2000] = 0x5A;
+            Find<TextBox>(form, "textBoxStart").Text = "1000";
+            Find<TextBox>(form, "textBoxEnd").Text = "3000";
+            Ok(form);
+            Assert.Equal(0x2000u, form.getActualPosition());
+
+            form = Open("77");
+            Find<TextBox>(form, "textBoxStart").Text = "3000";
+            Find<TextBox>(form, "textBoxEnd").Text = "1000";
+            Ok(form);
+            Assert.Equal("value 0x77 not found in range [0x01000, 0x03000]", form.getlabelMemoryFound());
+        }
+
+        [Fact]
         public void SixteenAndThirtyTwoBitWidthsReadLittleEndianUnits()
         {
             MemSearchForm form = Open("1234");
