@@ -74,7 +74,7 @@ namespace CSShowHex
             }
 
             isMemoryFound = false;
-            // Empty text makes UInt32.Parse throw FormatException.
+            // Empty text makes UInt32.Parse throw FormatException, which buttonOk_Click catches.
             uint valueToFind = UInt32.Parse(textBoxValueToFind.Text, System.Globalization.NumberStyles.HexNumber);
 
             if (rwmode == Mode.EIGHTBIT)
@@ -97,15 +97,14 @@ namespace CSShowHex
             else if (rwmode == Mode.SIXTEENBIT)
             {
                 short[] val = new short[1];
-                // j counts in 16-bit units here, so actualPosition is also in those units.
-                // incStartAddr multiplies it by 2 to get a byte address again.
-                for (j = startAddr / 2; j <= endAddr / 2; j += 2)
+                // j counts in 16-bit units here; actualPosition is the hit's byte address.
+                for (j = startAddr / 2; j <= endAddr / 2; j++)
                 {
                     phex.ReadMemory(1, (int)j, val);
                     if (val[0] == (short)valueToFind)
                     {
-                        actualPosition = j;
-                        offsetFound = (((int)(j / 0x100)) * 0x100).ToString("X5");
+                        actualPosition = 2 * j;
+                        offsetFound = (((int)(actualPosition / 0x100)) * 0x100).ToString("X5");
                         isMemoryFound = true;
                         break;
                     }
@@ -114,14 +113,14 @@ namespace CSShowHex
             else if (rwmode == Mode.THIRTYTWOBIT)
             {
                 int[] val = new int[1];
-                // j counts in 32-bit units here, and incStartAddr multiplies by 4 to convert back.
-                for (j = startAddr / 4; j <= endAddr / 4; j += 4)
+                // j counts in 32-bit units here; actualPosition is the hit's byte address.
+                for (j = startAddr / 4; j <= endAddr / 4; j++)
                 {
                     phex.ReadMemory32Bit(2, (int)j, val); 
                     if (val[0] == (int)valueToFind)
                     {
-                        actualPosition = j;
-                        offsetFound = (((int)(j / 0x100)) * 0x100).ToString("X5");
+                        actualPosition = 4 * j;
+                        offsetFound = (((int)(actualPosition / 0x100)) * 0x100).ToString("X5");
                         isMemoryFound = true;
                         break;
                     }
@@ -150,10 +149,18 @@ namespace CSShowHex
         private void buttonOk_Click(object sender, System.EventArgs e)
         {
             // The range fields are set here, from the text boxes, and by incStartAddr. searchValue
-            // reads these fields, not the text boxes.
-            startAddr = UInt32.Parse(textBoxStart.Text, System.Globalization.NumberStyles.HexNumber);
-            endAddr = UInt32.Parse(textBoxEnd.Text, System.Globalization.NumberStyles.HexNumber);
-            searchValue();
+            // reads these fields, not the text boxes. A box that holds no hex number leaves the
+            // dialog open, so that it can be corrected.
+            try
+            {
+                startAddr = UInt32.Parse(textBoxStart.Text, System.Globalization.NumberStyles.HexNumber);
+                endAddr = UInt32.Parse(textBoxEnd.Text, System.Globalization.NumberStyles.HexNumber);
+                searchValue();
+            }
+            catch (FormatException)
+            {
+                return;
+            }
             this.Close();
         }
 
@@ -329,8 +336,7 @@ namespace CSShowHex
 
         /// <summary>
         /// Moves startAddr just past the last hit, as a byte address. In 16-bit mode, a hit at
-        /// actualPosition 0x10 gives startAddr 2*(0x12) = 0x24. The next scan then starts at j =
-        /// 0x24/2 = 0x12.
+        /// actualPosition 0x10 gives startAddr 0x12. The next scan then starts at j = 0x12/2 = 9.
         /// </summary>
         public void incStartAddr()
         {
@@ -340,11 +346,11 @@ namespace CSShowHex
             }
             else if (rwmode == Mode.SIXTEENBIT)
             {
-                startAddr = 2*(actualPosition + 2);
+                startAddr = actualPosition + 2;
             }
             else if (rwmode == Mode.THIRTYTWOBIT)
             {
-                startAddr = 4*(actualPosition + 4);
+                startAddr = actualPosition + 4;
             }
         }
 

@@ -73,25 +73,41 @@ namespace Tests
         }
 
         [Fact]
-        public void SixteenAndThirtyTwoBitWidthsReadLittleEndianUnits()
+        public void SixteenAndThirtyTwoBitWidthsCheckEveryUnitAndReportByteAddresses()
         {
             MemSearchForm form = Open("1234");
             Find<RadioButton>(form, "radioButton16Bits").PerformClick();
-            phex.memory[0x100] = 0x34;
-            phex.memory[0x101] = 0x12;
+            phex.memory[0x102] = 0x34;
+            phex.memory[0x103] = 0x12;
+            phex.memory[0x104] = 0x34;
+            phex.memory[0x105] = 0x12;
             Ok(form);
             Assert.True(form.getIsMemoryFound());
-            Assert.Equal(0x80u, form.getActualPosition());
+            Assert.Equal(0x102u, form.getActualPosition());
+            Assert.Equal("00100", form.getOffset());
+            form.incStartAddr();
+            form.searchValue();
+            Assert.Equal(0x104u, form.getActualPosition());
 
             form = Open("12345678");
             Find<RadioButton>(form, "radioButton32Bits").PerformClick();
-            phex.memory[0x40] = 0x78;
-            phex.memory[0x41] = 0x56;
-            phex.memory[0x42] = 0x34;
-            phex.memory[0x43] = 0x12;
+            phex.memory[0x44] = 0x78;
+            phex.memory[0x45] = 0x56;
+            phex.memory[0x46] = 0x34;
+            phex.memory[0x47] = 0x12;
             Ok(form);
             Assert.True(form.getIsMemoryFound());
-            Assert.Equal("value 0x12345678 found at address 0x00010; press f3 for next", form.getlabelMemoryFound());
+            Assert.Equal("value 0x12345678 found at address 0x00044; press f3 for next", form.getlabelMemoryFound());
+        }
+
+        [Fact]
+        public void OkWithAnEmptyValueKeepsTheDialogOpen()
+        {
+            MemSearchForm form = Open("");
+            Ok(form);
+            Assert.True(form.Visible);
+            Assert.False(form.getIsMemoryFound());
+            form.Close();
         }
 
         [Fact]
