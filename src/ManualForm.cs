@@ -103,7 +103,7 @@ namespace CSShowHex
         /// </summary>
         private void ManualForm_ClientSizeChanged(object sender, EventArgs e)
         {
-            webBrowser1.Size = this.Size;
+            webBrowser1.Size = this.ClientSize;
         }
 
 

@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ManualOpensWithItsUrlAndTheBrowserFollowsTheWindow()
+        public void ManualOpensWithItsUrlAndTheBrowserFillsTheClientArea()
         {
             ManualForm form = new ManualForm();
             form.setUrl("about:blank");
@@ -129,7 +129,7 @@ namespace Tests
             Assert.True(form.Visible);
 
             form.ClientSize = new Size(400, 300);
-            Assert.Equal(form.Size, Find<WebBrowser>(form, "webBrowser1").Size);
+            Assert.Equal(new Size(400, 300), Find<WebBrowser>(form, "webBrowser1").Size);
             form.Close();
         }
     }
