@@ -88,7 +88,7 @@ namespace CSShowHex
                         actualPosition = j;
                         // This is the hit rounded down to a 0x100 boundary. For example, j =
                         // 0x1234 gives "01200".
-                        offsetFound = (((int)(j / 0x100)) * 0x100).ToString("X5");
+                        offsetFound = (j / 0x100 * 0x100).ToString("X5");
                         isMemoryFound = true;
                         break;
                     }
@@ -104,7 +104,7 @@ namespace CSShowHex
                     if (val[0] == (short)valueToFind)
                     {
                         actualPosition = 2 * j;
-                        offsetFound = (((int)(actualPosition / 0x100)) * 0x100).ToString("X5");
+                        offsetFound = (actualPosition / 0x100 * 0x100).ToString("X5");
                         isMemoryFound = true;
                         break;
                     }
@@ -120,7 +120,7 @@ namespace CSShowHex
                     if (val[0] == (int)valueToFind)
                     {
                         actualPosition = 4 * j;
-                        offsetFound = (((int)(actualPosition / 0x100)) * 0x100).ToString("X5");
+                        offsetFound = (actualPosition / 0x100 * 0x100).ToString("X5");
                         isMemoryFound = true;
                         break;
                     }
