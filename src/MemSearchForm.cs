@@ -210,7 +210,7 @@ namespace CSShowHex
         /// </summary>
         private void textBoxStart_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 this.Close();
             }
@@ -242,7 +242,7 @@ namespace CSShowHex
 
         private void textBoxEnd_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 this.Close();
             }
@@ -274,7 +274,7 @@ namespace CSShowHex
 
         private void textBoxValueToFind_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 this.Close();
             }
